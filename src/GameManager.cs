@@ -174,6 +174,7 @@ public class GameManager : MonoBehaviour
         checkAd();
         checkAdCoinNum();
         StartCoroutine(FadeIn());
+        StartCoroutine(Timer());
         FindTarget();
     }
 
@@ -712,6 +713,7 @@ public class GameManager : MonoBehaviour
             UpdateLv();
             EXP = -x;
             EncryptedPlayerPrefs.SetInt("EXP", EXP);
+            expnextlevel = 50 * currentlevel * currentlevel;
         }
 
         EXPBar.value = (float)EXP / (float)expnextlevel;
