@@ -30,11 +30,12 @@ public static class Scene
                 field.SetValue(gm, new GameObject(field.Name).AddComponent(field.FieldType));
             }
         }
-        foreach (string currency in new[] { "gold", "soulgem", "syngem" })
-        {
-            ((Component)typeof(GameManager).GetField("ui" + currency + "Sprite").GetValue(gm)).gameObject.AddComponent<TweenScale>();
-            ((Component)typeof(GameManager).GetField(currency + "Label").GetValue(gm)).gameObject.AddComponent<TweenColor>();
-        }
+        gm.uigoldSprite.gameObject.AddComponent<TweenScale>();
+        gm.uisoulgemSprite.gameObject.AddComponent<TweenScale>();
+        gm.uisyngemSprite.gameObject.AddComponent<TweenScale>();
+        gm.goldLabel.gameObject.AddComponent<TweenColor>();
+        gm.soulgemLabel.gameObject.AddComponent<TweenColor>();
+        gm.syngemLabel.gameObject.AddComponent<TweenColor>();
         gm.loadingObj.AddComponent<LoadingSceneDemo>();
         gm.loadingObj.SetActive(false);
         gm.missionKillCount = 5;
