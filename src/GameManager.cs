@@ -695,7 +695,7 @@ public class GameManager : MonoBehaviour
 
     public string GetThousandCommaText(int data)
     {
-        return string.Format("{0:#,###}", data);
+        return string.Format("{0:#,##0}", data);
     }
 
     public void UpdateEXP(int exp)

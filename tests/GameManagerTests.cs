@@ -89,7 +89,7 @@ public class GameManagerTests
         Assert.Contains("Fire [48f248]4", gm.currentElement.text);
 
         gm.checkLabelsInfo();
-        Assert.Equal(("12,345", "1,000", ""), (gm.goldLabel.text, gm.soulgemLabel.text, gm.syngemLabel.text));
+        Assert.Equal(("12,345", "1,000", "0"), (gm.goldLabel.text, gm.soulgemLabel.text, gm.syngemLabel.text));
     }
 
     [Fact]
