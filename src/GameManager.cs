@@ -137,7 +137,7 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         EncryptedPlayerPrefs.keys = new string[5]; // 암호화 비번
         EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_0";
@@ -548,7 +548,7 @@ public class GameManager : MonoBehaviour
         syngemLabel.text = "" + SynGemCount;
         soulgemLabel.text = "" + SoulGemCount;
         goldLabel.text = "" + GoldCount;
-        currentStageLabel.text = string.Format(string.Format("{0}", currentStage));
+        currentStageLabel.text = string.Format("{0}", currentStage);
         checkSynNum();
         checkSellNum();
         checkLabNum();
@@ -610,7 +610,7 @@ public class GameManager : MonoBehaviour
         checkSellNum();
         checkLabNum();
         checkGeneticNum();
-        currentStageLabel.text = string.Format(string.Format("{0}", currentStage));
+        currentStageLabel.text = string.Format("{0}", currentStage);
         syngemLabel.text = "" + GetThousandCommaText(SynGemCount);
         soulgemLabel.text = "" + GetThousandCommaText(SoulGemCount);
         goldLabel.text = "" + GetThousandCommaText(GoldCount);
@@ -716,8 +716,8 @@ public class GameManager : MonoBehaviour
             expnextlevel = 50 * currentlevel * currentlevel;
         }
 
-        EXPBar.value = (float)EXP / (float)expnextlevel;
-        currentEXPLabel.text = (EXP + "/" + expnextlevel).ToString();
+        EXPBar.value = (float)EXP / expnextlevel;
+        currentEXPLabel.text = EXP + "/" + expnextlevel;
     }
 
     public void UpdateLv()
@@ -750,7 +750,7 @@ public class GameManager : MonoBehaviour
             uiEffect.Play(true);
             labelEffect.Play(true);
 
-            syngemLabel.text = "" + ((object)GetThousandCommaText(newValue)).ToString();
+            syngemLabel.text = "" + GetThousandCommaText(newValue);
             InfoController.instance.ClearAll();
             InfoController.instance.SetEquipSlot();
         }
@@ -763,7 +763,7 @@ public class GameManager : MonoBehaviour
             uiEffect.Play(true);
             labelEffect.Play(true);
 
-            soulgemLabel.text = "" + ((object)GetThousandCommaText(newValue)).ToString();
+            soulgemLabel.text = "" + GetThousandCommaText(newValue);
         }
         if (mkey == "Gold")
         {
@@ -775,7 +775,7 @@ public class GameManager : MonoBehaviour
             uiEffect.Play(true);
             labelEffect.Play(true);
 
-            goldLabel.text = "" + ((object)GetThousandCommaText(newValue)).ToString();
+            goldLabel.text = "" + GetThousandCommaText(newValue);
         }
         if (mkey == "CurKill")
         {
