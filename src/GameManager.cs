@@ -735,12 +735,11 @@ public class GameManager : MonoBehaviour
 
     public void SavePlusNums(string _key, int _value)
     {
-        string mkey = _key;
-        int curValue = EncryptedPlayerPrefs.GetInt(mkey);
+        int curValue = EncryptedPlayerPrefs.GetInt(_key);
         int newValue = _value + curValue;
 
-        EncryptedPlayerPrefs.SetInt(mkey, newValue);
-        if (mkey == "SynGem")
+        EncryptedPlayerPrefs.SetInt(_key, newValue);
+        if (_key == "SynGem")
         {
 
             TweenScale uiEffect = uisyngemSprite.GetComponent<TweenScale>();
@@ -754,7 +753,7 @@ public class GameManager : MonoBehaviour
             InfoController.instance.ClearAll();
             InfoController.instance.SetEquipSlot();
         }
-        if (mkey == "SoulGem")
+        if (_key == "SoulGem")
         {
             TweenScale uiEffect = uisoulgemSprite.GetComponent<TweenScale>();
             TweenColor labelEffect = soulgemLabel.GetComponent<TweenColor>();
@@ -765,7 +764,7 @@ public class GameManager : MonoBehaviour
 
             soulgemLabel.text = "" + GetThousandCommaText(newValue);
         }
-        if (mkey == "Gold")
+        if (_key == "Gold")
         {
 
             TweenScale uiEffect = uigoldSprite.GetComponent<TweenScale>();
@@ -777,7 +776,7 @@ public class GameManager : MonoBehaviour
 
             goldLabel.text = "" + GetThousandCommaText(newValue);
         }
-        if (mkey == "CurKill")
+        if (_key == "CurKill")
         {
             currentKillCount = newValue;
             if (missionKillCount <= currentKillCount)
@@ -806,8 +805,7 @@ public class GameManager : MonoBehaviour
 
     public void LoadNums(string _key)
     {
-        string mkey = _key;
-        int curValue = EncryptedPlayerPrefs.GetInt(mkey);
+        int curValue = EncryptedPlayerPrefs.GetInt(_key);
     }
 
     IEnumerator Timer()
